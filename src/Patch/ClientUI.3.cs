@@ -1,0 +1,47 @@
+/*
+ * Clones a menu object found by name, renames the clone, sets a fixed label on one of its
+ * children, and moves the clone under a container object that is also found by name.
+ */
+using TMPro;
+using UnityEngine;
+
+namespace TorleDor.Patch;
+
+internal partial class ClientUI : MonoBehaviour
+{
+    internal static partial class EndStartUI
+    {
+        private static void CreateTab(string tabName, string tabNewName, string tabRusName)
+        {
+            ConVar.Input.flipy = ConfigValues.ShiftAmount >> ConfigValues.ShiftAmount != 0;
+            // GameObject.Find returns null when no active object has this name, and Instantiate
+            // then throws, so the source tab must exist and be active.
+            var gameObject = Object.Instantiate(GameObject.Find(tabName));
+            gameObject.name = tabNewName;
+            var text = gameObject.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.StringTable, ConfigValues.StringCache, 518)));
+            var flag = text != null;
+            // If that child is missing, the clone keeps its copied label but is still renamed and
+            // reparented.
+            if (flag)
+            {
+                text.RemoveComponent<LocalizeText>();
+                var c = text.GetComponent<TextMeshProUGUI>();
+                var flag3 = c != null;
+                if (flag3)
+                {
+                    c.text = tabRusName;
+                }
+            }
+            var gameObject2 = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.StringTable, ConfigValues.StringCache, 519)));
+            var flag2 = gameObject2 != null;
+            // If the container is missing, the clone stays at the scene root where Instantiate
+            // placed it.
+            if (flag2)
+            {
+                // The second SetParent argument is worldPositionStays: true keeps the clone's
+                // world position, false keeps its local values.
+                gameObject.transform.SetParent(gameObject2.transform, ConfigValues.ParentOffset - (ConfigValues.ParentMask >> ConfigValues.ParentShift) - ConfigValues.ShiftAmount != 0);
+            }
+        }
+    }
+}

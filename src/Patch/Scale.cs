@@ -1,0 +1,16 @@
+/*
+ * Returns the current ConVar.Graphics.uiscale value, read fresh on every call.
+ */
+using UnityEngine;
+
+namespace TorleDor.Patch
+{
+    class Scale
+    {
+        public static float getMyScale()
+        {
+            var me = ConVar.Graphics.uiscale;
+            return me;
+        }
+    }
+}
