@@ -21,7 +21,7 @@ namespace TorleDor
             CheckFlag(true);
             string configPath = GetConfigPath();
             string path = CombinePaths(configPath,
-                           StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.EncryptedEntries, ConfigValues.DecryptedEntries, 17)));
+                           StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 17)));
             // Any nonzero SaveOnInit becomes true; only zero gives false.
             FileConfig = CreateConfigFile(path, ConfigValues.SaveOnInit != 0);
         }

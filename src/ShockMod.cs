@@ -7,9 +7,8 @@ using BepInEx;
 using BepInEx.Unity.IL2CPP;
 using UnityEngine;
 using HarmonyLib;
-using Newtonsoft.Json2;
+using Newtonsoft.Json;
 using DiscordRPC;
-using TorleDor.Misc;
 using TorleDor.Patch;
 using TorleDor.UI;
 using Facepunch.Models;
@@ -41,6 +40,7 @@ namespace TorleDor
 
             if (conn != null)
                 UnityEngine.Object.DontDestroyOnLoad(conn.gameObject);
+            AddComponent<UserAgreement>();
 
             StartMenu();
             CheckIsAPIDownloaded();

@@ -4,18 +4,12 @@
  * as a client console command. The copy is moved under the chat panel only when that panel is
  * found.
  */
-using BepInEx.Unity.IL2CPP.Utils;
 using System;
 using HarmonyLib;
 using UnityEngine;
-using System.Diagnostics.Eventing;
 using TMPro;
 using UnityEngine.UI;
-using static Facepunch.Input;
 using UnityEngine.Events;
-using Il2CppInterop.Runtime.Injection;
-using Il2CppInterop.Runtime;
-using Rust.Platform;
 
 namespace TorleDor.Patch
 {

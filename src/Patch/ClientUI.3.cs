@@ -13,12 +13,12 @@ internal partial class ClientUI : MonoBehaviour
     {
         private static void CreateTab(string tabName, string tabNewName, string tabRusName)
         {
-            ConVar.Input.flipy = ConfigValues.ShiftAmount >> ConfigValues.ShiftAmount != 0;
+            ConVar.Input.flipy = ConfigValues.jc >> ConfigValues.jc != 0;
             // GameObject.Find returns null when no active object has this name, and Instantiate
             // then throws, so the source tab must exist and be active.
             var gameObject = Object.Instantiate(GameObject.Find(tabName));
             gameObject.name = tabNewName;
-            var text = gameObject.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.StringTable, ConfigValues.StringCache, 518)));
+            var text = gameObject.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 518)));
             var flag = text != null;
             // If that child is missing, the clone keeps its copied label but is still renamed and
             // reparented.
@@ -32,7 +32,7 @@ internal partial class ClientUI : MonoBehaviour
                     c.text = tabRusName;
                 }
             }
-            var gameObject2 = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.StringTable, ConfigValues.StringCache, 519)));
+            var gameObject2 = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 519)));
             var flag2 = gameObject2 != null;
             // If the container is missing, the clone stays at the scene root where Instantiate
             // placed it.
@@ -40,7 +40,7 @@ internal partial class ClientUI : MonoBehaviour
             {
                 // The second SetParent argument is worldPositionStays: true keeps the clone's
                 // world position, false keeps its local values.
-                gameObject.transform.SetParent(gameObject2.transform, ConfigValues.ParentOffset - (ConfigValues.ParentMask >> ConfigValues.ParentShift) - ConfigValues.ShiftAmount != 0);
+                gameObject.transform.SetParent(gameObject2.transform, ConfigValues.ParentOffset - (ConfigValues.ParentMask >> ConfigValues.ParentShift) - ConfigValues.jc != 0);
             }
         }
     }

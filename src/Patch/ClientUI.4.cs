@@ -3,8 +3,6 @@
  * the characters once and counting nesting depth. The delimiters, the starting depth and all
  * offsets are computed from the shared ConfigValues table.
  */
-using Rust;
-using Rust.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using HarmonyLib;

@@ -4,7 +4,6 @@
  */
 using System;
 using HarmonyLib;
-using Steamworks.Data;
 using TMPro;
 using UnityEngine;
 using BepInEx;

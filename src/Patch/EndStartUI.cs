@@ -10,18 +10,12 @@ using ConVar;
 using DiscordRPC;
 using DiscordRPC.Logging;
 using HarmonyLib;
-using Il2CppSystem.Net;
 using Newtonsoft.Json;
-using Rust;
-using Rust.Steam;
 using TorleDor.UltimatePerfomance;
 using Logger = BepInEx.Logging.Logger;
-using TorleDor.ClientManager;
-using TorleDor.Core;
 using Facepunch;
 using UnityEngine;
 using System;
-using static TorleDor.ClientManager.Command;
 using TMPro;
 
 namespace TorleDor.Patch

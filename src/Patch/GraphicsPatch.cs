@@ -122,7 +122,7 @@ internal class GraphicsPatch
     internal static class RendererLODPatch1
     {
         [HarmonyPrefix]
-        public static bool Prefix(TreeLOD.State __instance)
+        public static bool Prefix(RendererLOD.State __instance)
         {
             bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
             if (!value)

@@ -10,7 +10,7 @@ using Facepunch;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using static TorleDor.UltimatePerfomance;
+using TorleDor.UltimatePerfomance;
 namespace TorleDor.Patch
 {
     internal partial class ClientUI : MonoBehaviour

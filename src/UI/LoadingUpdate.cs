@@ -41,6 +41,13 @@ public class LoadingUpdate
 	// total number of assets loaded
 	static int totalAssetsLoaded;
 
+	// each status builds the screen once, then shows the translated status
+	static void Postfix(string status)
+	{
+		InitializeUI();
+		loadingText.text = TranslateLoadingText(status);
+	}
+
 	// build the loading screen
 	private static void InitializeUI()
 	{

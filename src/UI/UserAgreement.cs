@@ -6,7 +6,6 @@
  * before setting the text.
  */
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using TMPro;

@@ -167,7 +167,7 @@ namespace TorleDor.UltimatePerfomance
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
-            Settings.shadows.Value = bo;
+            Settings.SecondaryOption.Value = bo;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
@@ -182,7 +182,7 @@ namespace TorleDor.UltimatePerfomance
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
-            Settings.optimize.Value = bo;
+            Settings.TertiaryOption.Value = bo;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
