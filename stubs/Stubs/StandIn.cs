@@ -223,8 +223,9 @@ namespace StandIn
             var toggle = go.GetComponentInChildren<Toggle>();
             if (toggle != null) { toggle.isOn = !toggle.isOn; return true; }
             var button = go.GetComponentInChildren<Button>();
-            button?.onClick.Invoke();
-            return button != null;
+            if (button == null) return false;
+            button.onClick.Invoke();
+            return true;
         }
 
         // Types into the input field on the object at that path and ends the edit.
