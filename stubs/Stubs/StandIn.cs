@@ -95,7 +95,7 @@ namespace StandIn
     public static class Game
     {
         public const string ServerPrefix = "http://localhost:5757/";
-        public static GameObject Bootstrap, Menu;
+        public static GameObject Menu;
 
         // Lays out a game folder and points the engine and loader at it.
         public static void Setup(string folder)
@@ -117,11 +117,11 @@ namespace StandIn
         // The game's start: bootstrap, loading statuses, console index, main menu, menu video.
         public static void PlayStart()
         {
-            Bootstrap = new GameObject("Bootstrap");
+            var bootstrap = new GameObject("Bootstrap");
             var canvas = new GameObject("BootstrapCanvas");
-            canvas.transform.SetParent(Bootstrap.transform, false);
+            canvas.transform.SetParent(bootstrap.transform, false);
             canvas.AddComponent<CanvasGroup>();
-            var bootstrap = Bootstrap.AddComponent<Bootstrap>();
+            bootstrap.AddComponent<Bootstrap>();
             foreach (var status in new[] { "Loading game...", "Loading Bundles", "Loading Prefabs", "Loading Server List" })
                 global::Bootstrap.LoadingUpdate(status);
             ConsoleSystem.Index.Initialize();
