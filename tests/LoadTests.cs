@@ -29,6 +29,7 @@ namespace TorleDor.Tests
             foreach (var file in new[] { "TorleDorAPI.dll", "buttons.json", "second.txt", "third.txt" })
                 Assert.True(File.Exists(Path.Combine(GameFixture.Folder, "torledor", file)));
             Assert.True(GameFixture.WaitFor(() => ManualLogSource.Lines.ToList().Any(l => l.Contains("1.0.1") && l.Contains("1.0.0"))));
+            Assert.True(GameFixture.WaitFor(() => Game.Discord.Activities.ToList().Contains($"activity: details \"{Defi.DETAILS}\", state \"{Defi.STATE}\", buttons {Defi.LABEL_BUTTON}, {Defi.LABEL_BUTTON_OP}")));
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 /*
  * The stand-in game program: `StandInGame [game folder]`. Starts the stand-in web server (unless
  * one already listens), lays out the game folder, loads the add-on as the loader does, plays the
- * game's start, then runs one stdin line a frame until the input ends or the game quits.
+ * game's start, then runs one stdin line a frame until the input ends (then briefly goes on) or
+ * the game quits.
  */
 using System;
 using System.IO;
@@ -22,4 +23,10 @@ Game.Frame();
 string line;
 while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
     Game.RunLine(line);
+// The game goes on briefly, so posts already started arrive.
+for (int i = 0; i < 30 && !Application.QuitRequested; i++)
+{
+    System.Threading.Thread.Sleep(50);
+    Game.Frame();
+}
 server?.Dispose();

@@ -16,6 +16,7 @@ using BepInEx.Unity.IL2CPP;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Rendering;
 
 namespace StandIn
 {
@@ -82,12 +83,14 @@ namespace StandIn
 
     public static class Chainloader
     {
-        // Finds the BepInPlugin class, creates it and calls Load, as the loader does.
+        // Finds the BepInPlugin class, creates it and calls Load, as the loader does; a Load that
+        // throws is logged and the game goes on.
         public static BasePlugin LoadPlugin(Assembly assembly)
         {
             Type type = assembly.GetTypes().First(t => t.IsSubclassOf(typeof(BasePlugin)) && t.GetCustomAttribute<BepInPlugin>() != null);
             var plugin = (BasePlugin)Activator.CreateInstance(type);
-            plugin.Load();
+            try { plugin.Load(); }
+            catch (Exception e) { new BepInEx.Logging.ManualLogSource("BepInEx").LogError($"Error loading [{type.GetCustomAttribute<BepInPlugin>().Name} {type.GetCustomAttribute<BepInPlugin>().Version}]: {e}"); }
             return plugin;
         }
     }
@@ -96,6 +99,8 @@ namespace StandIn
     {
         public const string ServerPrefix = "http://localhost:5757/";
         public static GameObject Menu;
+        public static DiscordClient Discord;
+        private static string rendered = "";
 
         // Lays out a game folder and points the engine and loader at it.
         public static void Setup(string folder)
@@ -112,6 +117,9 @@ namespace StandIn
             Application.dataPath = data;
             PlayerPrefs.FilePath = Path.Combine(folder, "playerprefs.txt");
             PlayerPrefs.Reload();
+            Environment.SetEnvironmentVariable("XDG_RUNTIME_DIR", folder);
+            Discord?.Dispose();
+            Discord = new DiscordClient(folder);
         }
 
         // The game's start: bootstrap, loading statuses, console index, main menu, menu video.
@@ -190,6 +198,7 @@ namespace StandIn
             var world = new GameObject("World");
             world.AddComponent<CameraSettings>();
             world.AddComponent<SunSettings>();
+            world.AddComponent<LightLOD>();
             return new GameObject("MenuBackground");
         }
 
@@ -211,6 +220,38 @@ namespace StandIn
                 }
             }
             Input.down.Clear();
+            Render();
+        }
+
+        // The calls the game makes each frame while it renders the World, and what they gave.
+        private static void Render()
+        {
+            var world = GameObject.Find("World");
+            if (world == null) return;
+            var light = world.GetComponent<LightLOD>();
+            light.UpdateLight(1f, 1f);
+            var tree = new TreeLOD.State();
+            tree.Show();
+            var mesh = new MeshLOD.State();
+            mesh.Show(ShadowCastingMode.On);
+            var renderer = new RendererLOD.State();
+            renderer.Show();
+            string Shown(ShadowCastingMode mode, bool shown) => $"shadows {mode}, {(shown ? "shown" : "not shown")}";
+            rendered = $"camera far clip {world.GetComponent<CameraSettings>().cam.farClipPlane}; sun shadows {world.GetComponent<SunSettings>().light.shadows}; " +
+                $"foliage LOD {new FoliageCell().CalculateLOD()}; light {light.appliedLight}, shadow {light.appliedShadow}; tree {Shown(tree.shadowMode, tree.shown)}; " +
+                $"mesh {(mesh.shown == (ShadowCastingMode)(-1) ? "not shown" : Shown(mesh.shown, true))}; renderer {Shown(renderer.shadowMode, renderer.shown)}; " +
+                $"shadow distance {ConVar.Graphics.EnforceShadowDistanceBounds(ConVar.Graphics.shadowdistance)}; wind {Climate.GetWind()}";
+        }
+
+        // A line naming a ConVar ("graphics.drawdistance") prints its value, as the game's console does.
+        private static bool PrintConVar(string line)
+        {
+            string[] parts = line.Split('.');
+            var type = parts.Length == 2 ? typeof(ConVar.Graphics).Assembly.GetTypes().FirstOrDefault(t => t.Namespace == "ConVar" && t.Name.Equals(parts[0], StringComparison.OrdinalIgnoreCase)) : null;
+            var field = type?.GetField(parts[1], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            if (field == null) return false;
+            Console.WriteLine($"{line}: \"{field.GetValue(null)}\"");
+            return true;
         }
 
         public static void PressKey(KeyCode key) => Input.pending.Add(key);
@@ -244,15 +285,24 @@ namespace StandIn
             void Print(Transform t, int depth)
             {
                 var go = t.gameObject;
-                string text = string.Join(", ", go.components.Select(c => c is TMP_Text tmp ? $"TMP \"{tmp.text}\"" : c is Toggle tg ? $"Toggle {(tg.isOn ? "on" : "off")}" : c.GetType().Name));
-                sb.AppendLine($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " (inactive)")}{(text.Length > 0 ? " [" + text + "]" : "")}");
+                string text = string.Join(", ", go.components.Select(c => c switch
+                {
+                    TMP_Text tmp => $"TMP \"{tmp.text}\"",
+                    Text label => $"Text \"{label.text}\"",
+                    Image image => image.sprite == null ? "Image (no sprite)" : $"Image {image.sprite.name}",
+                    CanvasGroup g => $"CanvasGroup alpha {g.alpha} interactable {g.interactable} blocksRaycasts {g.blocksRaycasts}",
+                    Toggle tg => $"Toggle {(tg.isOn ? "on" : "off")}",
+                    _ => c.GetType().Name
+                }));
+                sb.AppendLine($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " (inactive)")}{(text.Length > 0 ? " [" + text + "]" : "")}{(go.name == "World" ? " " + rendered : "")}");
                 foreach (var child in t.children) Print(child, depth + 1);
             }
             foreach (var root in GameObject.roots.ToList()) Print(root.transform, 0);
             return sb.ToString();
         }
 
-        // One stdin line, then one frame: press KEY, click PATH, type PATH TEXT, scene, or a console command.
+        // One stdin line, then one frame: press KEY, click PATH, type PATH TEXT, scene, loading TEXT,
+        // or a console command.
         public static void RunLine(string line)
         {
             string[] words = line.Trim().Split(' ', 2);
@@ -271,8 +321,11 @@ namespace StandIn
                 case "scene":
                     Console.Write(Scene());
                     break;
+                case "loading" when words.Length > 1:
+                    global::Bootstrap.LoadingUpdate(words[1]);
+                    break;
                 default:
-                    if (line.Trim().Length > 0) ConsoleSystem.Run(ConsoleSystem.Option.Client, line.Trim());
+                    if (line.Trim().Length > 0 && !PrintConVar(line.Trim())) ConsoleSystem.Run(ConsoleSystem.Option.Client, line.Trim());
                     break;
             }
             Frame();
