@@ -67,10 +67,10 @@ namespace StandIn
             using var command = JsonDocument.Parse(body);
             var root = command.RootElement;
             string cmd = root.GetProperty("cmd").GetString();
-            string data = "null";
+            JsonElement? data = null;
             if (root.TryGetProperty("args", out var args) && args.TryGetProperty("activity", out var activity))
             {
-                data = activity.GetRawText();
+                data = activity;
                 string line = activity.ValueKind == JsonValueKind.Null ? "activity cleared" : "activity: " + Describe(activity);
                 lock (Activities) Activities.Add(line);
                 Console.WriteLine($"[discord] {line}");
@@ -78,7 +78,7 @@ namespace StandIn
             return JsonSerializer.Serialize(new Dictionary<string, object>
             {
                 ["cmd"] = cmd,
-                ["data"] = JsonDocument.Parse(data).RootElement,
+                ["data"] = data,
                 ["evt"] = null,
                 ["nonce"] = root.TryGetProperty("nonce", out var nonce) ? nonce.GetString() : null
             });

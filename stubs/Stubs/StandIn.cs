@@ -88,9 +88,10 @@ namespace StandIn
         public static BasePlugin LoadPlugin(Assembly assembly)
         {
             Type type = assembly.GetTypes().First(t => t.IsSubclassOf(typeof(BasePlugin)) && t.GetCustomAttribute<BepInPlugin>() != null);
+            var info = type.GetCustomAttribute<BepInPlugin>();
             var plugin = (BasePlugin)Activator.CreateInstance(type);
             try { plugin.Load(); }
-            catch (Exception e) { new BepInEx.Logging.ManualLogSource("BepInEx").LogError($"Error loading [{type.GetCustomAttribute<BepInPlugin>().Name} {type.GetCustomAttribute<BepInPlugin>().Version}]: {e}"); }
+            catch (Exception e) { new BepInEx.Logging.ManualLogSource("BepInEx").LogError($"Error loading [{info.Name} {info.Version}]: {e}"); }
             return plugin;
         }
     }
@@ -98,7 +99,7 @@ namespace StandIn
     public static class Game
     {
         public const string ServerPrefix = "http://localhost:5757/";
-        public static GameObject Menu;
+        public static GameObject Menu, World;
         public static DiscordClient Discord;
         private static string rendered = "";
 
@@ -195,10 +196,10 @@ namespace StandIn
             foreach (int row in new[] { 459, 462, 465, 468, 472, 475, 479 }) Label("Label", Make($"entry{row}", tab1.transform).transform, "Bind");
             Make("entry482");
 
-            var world = new GameObject("World");
-            world.AddComponent<CameraSettings>();
-            world.AddComponent<SunSettings>();
-            world.AddComponent<LightLOD>();
+            World = new GameObject("World");
+            World.AddComponent<CameraSettings>();
+            World.AddComponent<SunSettings>();
+            World.AddComponent<LightLOD>();
             return new GameObject("MenuBackground");
         }
 
@@ -226,9 +227,8 @@ namespace StandIn
         // The calls the game makes each frame while it renders the World, and what they gave.
         private static void Render()
         {
-            var world = GameObject.Find("World");
-            if (world == null) return;
-            var light = world.GetComponent<LightLOD>();
+            if (World == null) return;
+            var light = World.GetComponent<LightLOD>();
             light.UpdateLight(1f, 1f);
             var tree = new TreeLOD.State();
             tree.Show();
@@ -237,7 +237,7 @@ namespace StandIn
             var renderer = new RendererLOD.State();
             renderer.Show();
             string Shown(ShadowCastingMode mode, bool shown) => $"shadows {mode}, {(shown ? "shown" : "not shown")}";
-            rendered = $"camera far clip {world.GetComponent<CameraSettings>().cam.farClipPlane}; sun shadows {world.GetComponent<SunSettings>().light.shadows}; " +
+            rendered = $"camera far clip {World.GetComponent<CameraSettings>().cam.farClipPlane}; sun shadows {World.GetComponent<SunSettings>().light.shadows}; " +
                 $"foliage LOD {new FoliageCell().CalculateLOD()}; light {light.appliedLight}, shadow {light.appliedShadow}; tree {Shown(tree.shadowMode, tree.shown)}; " +
                 $"mesh {(mesh.shown == (ShadowCastingMode)(-1) ? "not shown" : Shown(mesh.shown, true))}; renderer {Shown(renderer.shadowMode, renderer.shown)}; " +
                 $"shadow distance {ConVar.Graphics.EnforceShadowDistanceBounds(ConVar.Graphics.shadowdistance)}; wind {Climate.GetWind()}";
@@ -294,7 +294,7 @@ namespace StandIn
                     Toggle tg => $"Toggle {(tg.isOn ? "on" : "off")}",
                     _ => c.GetType().Name
                 }));
-                sb.AppendLine($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " (inactive)")}{(text.Length > 0 ? " [" + text + "]" : "")}{(go.name == "World" ? " " + rendered : "")}");
+                sb.AppendLine($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " (inactive)")}{(text.Length > 0 ? " [" + text + "]" : "")}{(go == World ? " " + rendered : "")}");
                 foreach (var child in t.children) Print(child, depth + 1);
             }
             foreach (var root in GameObject.roots.ToList()) Print(root.transform, 0);
