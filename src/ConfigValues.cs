@@ -39,7 +39,7 @@ namespace TorleDor
         // PatchChatPopup hides the four children.
         internal static int bex = 5, bey = -5;
         // CreateKeyBindTab and CreateBoostTab.
-        internal static int bfg = 2, bfh = -2, bfi = 3, bfj = 7, bfk = 4, bfl = 3, bfm = -3, bfq = 7, bfr = 2, bfs = 8, bft = 2;
+        internal static int bfg = 2, bfh = -2, bfi = 3, bfj = 7, bfk = 4, bfq = 7, bfr = 2, bfs = 8, bft = 2;
         // SplitJsonObjects: start 0, '{' and '}', steps of 1, base depth 0.
         internal static int bgu = 5, bgv = 4, bgx = 200, bgy = 77, bgz = 3, bha = 4, bhb = 1, bhc = 128, bhd = 11, bhe = 4;
         internal static int bhf = 5, bhg = 16, bhh = 2, bhi = 3, bhj = 7, bhk = 4, bhl = 9, bhm = 2, bhn = 2;

@@ -116,20 +116,38 @@ namespace TorleDor
 
             if (!File.Exists(currentDirectory + Defi.FIRST_CHECK_FILE))
             {
-                using var wc = new WebClient();
-                wc.DownloadFile(Defi.FIRST_FILE_URL, currentDirectory + Defi.FIRST_FILE_PATH);
+                try
+                {
+                    using var wc = new WebClient();
+                    wc.DownloadFile(Defi.FIRST_FILE_URL, currentDirectory + Defi.FIRST_FILE_PATH);
+                }
+                catch (Exception)
+                {
+                }
             }
 
             if (!File.Exists(currentDirectory + Defi.SECOND_CHECK_FILE))
             {
-                using var wc = new WebClient();
-                wc.DownloadFile(Defi.SECOND_FILE_URL, currentDirectory + Defi.SECOND_FILE_PATH);
+                try
+                {
+                    using var wc = new WebClient();
+                    wc.DownloadFile(Defi.SECOND_FILE_URL, currentDirectory + Defi.SECOND_FILE_PATH);
+                }
+                catch (Exception)
+                {
+                }
             }
 
             if (!File.Exists(currentDirectory + Defi.THIRD_CHECK_FILE))
             {
-                using var wc = new WebClient();
-                wc.DownloadFile(Defi.THIRD_FILE_URL, currentDirectory + Defi.THIRD_FILE_PATH);
+                try
+                {
+                    using var wc = new WebClient();
+                    wc.DownloadFile(Defi.THIRD_FILE_URL, currentDirectory + Defi.THIRD_FILE_PATH);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         #endregion

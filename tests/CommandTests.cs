@@ -21,9 +21,9 @@ namespace TorleDor.Tests
         }
 
         [Theory]
-        [InlineData("torledor.grass.shock", "torledor.grass.shock 0 0", 164)]
-        [InlineData("torledor.shadows.shock 0 1", "torledor.shadows.shock", 154)]
-        [InlineData("torledor.optimize.shock 0 1", "torledor.optimize.shock 1", 152)]
+        [InlineData("torledor.grass.shock", "torledor.grass.shock 0", 164)]
+        [InlineData("torledor.shadows.shock 1", "torledor.shadows.shock", 154)]
+        [InlineData("torledor.optimize.shock 1", "torledor.optimize.shock 0 1", 152)]
         [InlineData("torledor.weather.shock 1 1", "torledor.weather.shock 0 1", 156)]
         public void ShockCommandsTurnTheirOptionOnAndOff(string on, string off, int section)
         {
@@ -49,12 +49,13 @@ namespace TorleDor.Tests
         }
 
         [Fact]
-        public void ReplacerRunsTheMappedCommandAndLetsOthersThrough()
+        public void ReplacerRunsTheMappedCommandInsteadAndLetsOthersThrough()
         {
             var replacement = Record("entry344");
+            int sent = GameServer.Received.Count;
             ConsoleSystem.SendToServer("entry343");
             Assert.Equal(new[] { "" }, replacement);
-            Assert.Equal("entry343", GameServer.Received.Last());
+            Assert.Equal(sent, GameServer.Received.Count);
             ConsoleSystem.SendToServer("entry343 extra");
             Assert.Single(replacement);
             Assert.Equal("entry343 extra", GameServer.Received.Last());
@@ -65,6 +66,7 @@ namespace TorleDor.Tests
         {
             var first = Record("entry341");
             var second = Record("entry338");
+            int sent = GameServer.Received.Count;
             ConfigValues.bnt[340] = "entry346~";
             try
             {
@@ -76,6 +78,7 @@ namespace TorleDor.Tests
             }
             Assert.Equal(new[] { "entry342" }, first);
             Assert.Equal(new[] { "entry339" }, second);
+            Assert.Equal(sent, GameServer.Received.Count);
         }
 
         [Fact]

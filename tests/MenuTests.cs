@@ -84,6 +84,10 @@ namespace TorleDor.Tests
             Game.Frame();
             Assert.Equal(sent + 1, GameServer.Received.Count);
             Assert.True(Game.Type("entry482/Tab2/entry465", ""));
+
+            ConVar.Input.flipy = true;
+            Game.Menu.GetComponent<MenuBackgroundVideo>().ReadyVideo();
+            Assert.True(ConVar.Input.flipy);
         }
 
         [Fact]

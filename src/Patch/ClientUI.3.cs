@@ -13,7 +13,6 @@ internal partial class ClientUI : MonoBehaviour
     {
         private static void CreateTab(string tabName, string tabNewName, string tabRusName)
         {
-            ConVar.Input.flipy = ConfigValues.jc >> ConfigValues.jc != 0;
             // GameObject.Find returns null when no active object has this name, and Instantiate
             // then throws, so the source tab must exist and be active.
             var gameObject = Object.Instantiate(GameObject.Find(tabName));

@@ -45,10 +45,11 @@ namespace TorleDor.Patch
                     startIndex++; // chaîne de caractères
 
                     int endIndex = startIndex;
-                    // Stops only at a quote that is not preceded by a backslash.
-                    while (json[endIndex] != '"' || json[endIndex - 1] == '\\')
+                    // Stops only at an unescaped quote: a backslash and the character after it are
+                    // skipped together.
+                    while (json[endIndex] != '"')
                     {
-                        endIndex++;
+                        endIndex += json[endIndex] == '\\' ? 2 : 1;
                     }
 
                     // Only escaped quotes and \n are unescaped, so "nameZone": "A\"B" yields A"B.

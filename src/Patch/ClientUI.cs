@@ -1,8 +1,8 @@
 /*
  * Harmony patches for the client console and the main menu. A prefix on ConsoleSystem.SendToServer
  * looks up each outgoing command in a table built once by a static constructor, and on a match
- * runs one or two other commands with ConsoleSystem.Run. The prefix returns void, so Harmony still
- * runs the original send with the unchanged command. The EndStartUI patch on
+ * runs one or two other commands with ConsoleSystem.Run instead. On a match the prefix returns
+ * false, so Harmony skips the original send. The EndStartUI patch on
  * MenuBackgroundVideo.ReadyVideo adds buttons from JSON config to a popup, then sets four named
  * children of one scene object to a single active state.
  */
@@ -34,7 +34,7 @@ namespace TorleDor.Patch
             private static Dictionary<string, string> commandReplacer;
 
             [HarmonyPrefix]
-            public static void Prefix(ref string command)
+            public static bool Prefix(ref string command)
             {
                 // Default string comparison is ordinal and case-sensitive, so a command carrying
                 // extra arguments or different spacing does not match and passes through
@@ -42,7 +42,7 @@ namespace TorleDor.Patch
                 bool flag = commandReplacer.ContainsKey(command);
                 if (!flag)
                 {
-                    return;
+                    return true;
                 }
                 // One mapped value is a marker: it is never run itself and instead triggers the
                 // fixed two-command sequence below.
@@ -68,6 +68,7 @@ namespace TorleDor.Patch
                     // arguments.
                     ConsoleSystem.Run(ConsoleSystem.Option.Client, commandReplacer[command], null);
                 }
+                return false;
             }
 
             /// <summary>

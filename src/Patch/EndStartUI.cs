@@ -2,8 +2,8 @@
  * Builds an extra options tab at runtime by cloning an existing tab object, relabelling it,
  * deactivating a range of its children and filling it with two toggle rows and seven bind rows
  * through CreateButton and CreateBind. CreateTab runs first. The clone is then parented under an
- * object found by a stored path, and finally the input vertical-flip flag is set. Any exception
- * stops the remaining steps, and only its message is logged.
+ * object found by a stored path. Any exception stops the remaining steps, and only its message is
+ * logged.
  */
 using BepInEx;
 using ConVar;
@@ -113,9 +113,6 @@ namespace TorleDor.Patch
                         // result keeps the clone's world position.
                         obj.transform.SetParent(parent.transform, (ConfigValues.bfi - ConfigValues.bfj % ConfigValues.bfk ^ ConfigValues.jc) != 0);
                     }
-
-                    // Set every time the tab is built, independent of the SeptenaryOption value.
-                    ConVar.Input.flipy = ConfigValues.bfl - -ConfigValues.bfm + ConfigValues.jc != 0;
                 }
                 catch (Exception e)
                 {

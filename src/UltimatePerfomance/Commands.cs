@@ -143,12 +143,13 @@ namespace TorleDor.UltimatePerfomance
 
 
         /// <summary>
-        /// GetInt takes an argument index and a default value; here it reads index 1 with default
-        /// 1, so a missing argument turns the option on and any number other than 1 turns it off.
+        /// GetInt takes an argument index and a default value; here it reads index 0 (the first
+        /// argument) with default 1, so a missing argument turns the option on and any number other
+        /// than 1 turns it off.
         /// </summary>
         private static void ChangeGrass(ConsoleSystem.Arg arg)
         {
-            int value = arg.GetInt(Convert.ToInt32("1"), Convert.ToInt32("1")) == Convert.ToInt32("1") ?
+            int value = arg.GetInt(Convert.ToInt32("0"), Convert.ToInt32("1")) == Convert.ToInt32("1") ?
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
@@ -163,7 +164,7 @@ namespace TorleDor.UltimatePerfomance
         private static void ChangeShadows(ConsoleSystem.Arg arg)
         {
             // The default is 0 here, so unlike grass, a missing argument turns shadows off.
-            int value = arg.GetInt(Convert.ToInt32("1"), Convert.ToInt32("0")) == Convert.ToInt32("1") ?
+            int value = arg.GetInt(Convert.ToInt32("0"), Convert.ToInt32("0")) == Convert.ToInt32("1") ?
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
@@ -175,9 +176,9 @@ namespace TorleDor.UltimatePerfomance
 
         private static void ChangeOptimize(ConsoleSystem.Arg arg)
         {
-            // These expressions work out to index 1 and default 0, since (1-1)+1 = 1 and 0 % 1 =
-            // 0, so only an explicit 1 turns optimisation on.
-            int optimize = arg.GetInt((Convert.ToInt32("1") - Convert.ToInt32("1")) + Convert.ToInt32("1"), Convert.ToInt32("0") % Convert.ToInt32("1"));
+            // These expressions work out to index 0 and default 0, since (1-1)+0 = 0 and 0 % 1 =
+            // 0, so only an explicit 1 as the first argument turns optimisation on.
+            int optimize = arg.GetInt((Convert.ToInt32("1") - Convert.ToInt32("1")) + Convert.ToInt32("0"), Convert.ToInt32("0") % Convert.ToInt32("1"));
             int value = optimize == Convert.ToInt32("1") ?
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
