@@ -29,7 +29,7 @@ namespace TorleDor.Tests
         {
             var option = new Dictionary<int, BepInEx.Configuration.ConfigEntry<bool>>
             {
-                [164] = Settings.PrimaryOption, [154] = Settings.SecondaryOption, [152] = Settings.TertiaryOption, [156] = Settings.QuaternaryOption
+                [164] = Settings.GrassOption, [154] = Settings.ShadowsOption, [152] = Settings.OptimizeOption, [156] = Settings.WeatherOption
             }[section];
             Game.RunLine(on);
             Assert.True(option.Value);
@@ -86,7 +86,7 @@ namespace TorleDor.Tests
         {
             foreach (bool on in new[] { true, false })
             {
-                Settings.PrimaryOption.Value = Settings.SecondaryOption.Value = Settings.TertiaryOption.Value = Settings.QuaternaryOption.Value = on;
+                Settings.GrassOption.Value = Settings.ShadowsOption.Value = Settings.OptimizeOption.Value = Settings.WeatherOption.Value = on;
                 Assert.Equal(on ? 1f : 3f, new FoliageCell().CalculateLOD());
                 var camera = new GameObject("cam").AddComponent<CameraSettings>();
                 camera.Update();
@@ -116,15 +116,15 @@ namespace TorleDor.Tests
         public void MenuOnEnableAppliesTheProfileOnlyWhenOptimizeIsOn()
         {
             var manager = GameObject.Find("BepInEx_Manager");
-            Settings.SecondaryOption.Value = false;
-            Settings.TertiaryOption.Value = false;
+            Settings.ShadowsOption.Value = false;
+            Settings.OptimizeOption.Value = false;
             ConVar.Graphics.drawdistance = 2500f;
             ConVar.Graphics.shadowdistance = 150f;
             manager.SetActive(false);
             manager.SetActive(true);
             Assert.Equal((2500f, 150f), (ConVar.Graphics.drawdistance, ConVar.Graphics.shadowdistance));
 
-            Settings.TertiaryOption.Value = true;
+            Settings.OptimizeOption.Value = true;
             manager.SetActive(false);
             manager.SetActive(true);
             Assert.Equal((400f, 40f, 0.25f, 0, 0), (ConVar.Graphics.drawdistance, ConVar.Graphics.shadowdistance, ConVar.Graphics.lodbias, ConVar.Graphics.quality, ConVar.Water.quality));
@@ -135,11 +135,11 @@ namespace TorleDor.Tests
         [Fact]
         public void ShadowsOptionWritesTheNoShadowProfile()
         {
-            Settings.SecondaryOption.Value = true;
+            Settings.ShadowsOption.Value = true;
             Menu.OptimizeSetting();
             Assert.Equal((0f, 0, 0), (ConVar.Graphics.shadowdistance, ConVar.Graphics.shadowmode, ConVar.Graphics.shadowlights));
-            Settings.SecondaryOption.Value = false;
-            Settings.TertiaryOption.Value = false;
+            Settings.ShadowsOption.Value = false;
+            Settings.OptimizeOption.Value = false;
             Menu.OptimizeSetting();
             Assert.Equal(0f, ConVar.Graphics.shadowdistance);
         }
@@ -149,7 +149,7 @@ namespace TorleDor.Tests
         {
             foreach (bool on in new[] { true, false })
             {
-                Settings.QuinaryOption.Value = Settings.SenaryOption.Value = Settings.SeptenaryOption.Value = on;
+                Settings.WavesOption.Value = Settings.LongHandOption.Value = Settings.LeftRightHandOption.Value = on;
                 Menu.OptimizeSetting();
                 Assert.Equal((on, on, on), (ConVar.Graphics.waves, ConVar.Graphics.vm_fov_scale, ConVar.Graphics.vm_horizontal_flip));
             }

@@ -57,14 +57,14 @@ namespace TorleDor.Tests
         {
             var tab = GameObject.Find("entry517/entry496").transform;
             Assert.Equal(4, new[] { "entry506", "entry509", "entry512", "entry515" }.Count(n => tab.Find(n).GetComponent<Toggle>() != null));
-            Settings.TertiaryOption.Value = false;
+            Settings.OptimizeOption.Value = false;
             ConVar.Graphics.drawdistance = 2500f;
             Assert.True(Game.Click("entry517/entry496/entry506"));
-            Assert.True(Settings.TertiaryOption.Value);
+            Assert.True(Settings.OptimizeOption.Value);
             Assert.Equal(400f, ConVar.Graphics.drawdistance);
             Assert.Contains("entry153 = true", File.ReadAllText(Config.FileConfig.ConfigFilePath));
             Assert.True(Game.Click("entry517/entry496/entry506"));
-            Assert.False(Settings.TertiaryOption.Value);
+            Assert.False(Settings.OptimizeOption.Value);
         }
 
         [Fact]

@@ -74,21 +74,21 @@ namespace TorleDor.Patch
 
                 // These entries supply both each button's initial state, through Value, and the
                 // entry it is bound to.
-                ConfigEntry<bool> secondary = Settings.SecondaryOption;
-                ConfigEntry<bool> quaternary = Settings.QuaternaryOption;
-                ConfigEntry<bool> tertiary = Settings.TertiaryOption;
-                ConfigEntry<bool> primary = Settings.PrimaryOption;
+                ConfigEntry<bool> shadows = Settings.ShadowsOption;
+                ConfigEntry<bool> weather = Settings.WeatherOption;
+                ConfigEntry<bool> optimize = Settings.OptimizeOption;
+                ConfigEntry<bool> grass = Settings.GrassOption;
 
-                // The buttons are added in the order tertiary, quaternary, secondary, primary.
+                // The buttons are added in the order optimize, weather, shadows, grass.
                 // Each parent transform is looked up inside the clone and is passed on even when
                 // Find returns null.
-                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 505))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 506)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 507)), tertiary.Value, tertiary, null);
+                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 505))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 506)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 507)), optimize.Value, optimize, null);
 
-                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 508))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 509)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 510)), quaternary.Value, quaternary, null);
+                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 508))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 509)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 510)), weather.Value, weather, null);
 
-                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 511))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 512)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 513)), secondary.Value, secondary, null);
+                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 511))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 512)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 513)), shadows.Value, shadows, null);
 
-                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 514))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 515)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 516)), primary.Value, primary, null);
+                CreateButton(optionsPanelClone.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 514))), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 515)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 516)), grass.Value, grass, null);
 
                 // If this object is not found, the clone stays unparented at the scene root.
                 GameObject parent = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 517)));

@@ -89,9 +89,9 @@ namespace TorleDor.Patch
                     }
 
                     // The Invert Y toggle starts on only when the setting, read as 0 or 1, equals
-                    // the ConfigValues sum. The next toggle takes SenaryOption.Value directly.
-                    CreateButton(obj.transform.Find("Scroll View/Viewport/win_hud_keysettings (2)/ScrollView/Content/Edit Bind (7)"), "Invert Y", "Invert Y", (Settings.SeptenaryOption.Value ? 1 : 0) == ConfigValues.bfg - ~ConfigValues.bfh + ConfigValues.jc, Settings.SeptenaryOption, null);
-                    CreateButton(obj.transform.Find("Scroll View/Viewport/win_hud_keysettings (2)/ScrollView/Content/Edit Bind (12)"), "Hide Msgs With Bind", "Hide Msgs With Bind", Settings.SenaryOption.Value, Settings.SenaryOption, null);
+                    // the ConfigValues sum. The next toggle takes LongHandOption.Value directly.
+                    CreateButton(obj.transform.Find("Scroll View/Viewport/win_hud_keysettings (2)/ScrollView/Content/Edit Bind (7)"), "Invert Y", "Invert Y", (Settings.LeftRightHandOption.Value ? 1 : 0) == ConfigValues.bfg - ~ConfigValues.bfh + ConfigValues.jc, Settings.LeftRightHandOption, null);
+                    CreateButton(obj.transform.Find("Scroll View/Viewport/win_hud_keysettings (2)/ScrollView/Content/Edit Bind (12)"), "Hide Msgs With Bind", "Hide Msgs With Bind", Settings.LongHandOption.Value, Settings.LongHandOption, null);
 
                     // Each bind row reads three consecutive entries: a child path, then the two
                     // strings passed to CreateBind. Rows are created in the order written here,

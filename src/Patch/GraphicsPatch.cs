@@ -7,13 +7,14 @@
  */
 using HarmonyLib;
 using UnityEngine;
+using TorleDor.UltimatePerfomance;
 
 namespace TorleDor.Patch;
 
 internal class GraphicsPatch
 {
     [HarmonyPatch(typeof(FoliageCell), "CalculateLOD")]
-    internal static class FoliageCellPatch1
+    internal static class FoliageCellPatch
     {
         /// <summary>
         /// A postfix runs after CalculateLOD, so overwriting __result replaces whatever level the
@@ -22,8 +23,7 @@ internal class GraphicsPatch
         [HarmonyPostfix]
         public static void Postfix(ref float __result)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.PrimaryOption.Value;
-            if (!value)
+            if (!Settings.GrassOption.Value)
             {
                 return;
             }
@@ -37,8 +37,7 @@ internal class GraphicsPatch
         [HarmonyPrefix]
         public static bool Prefix(CameraSettings __instance)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.TertiaryOption.Value;
-            if (!value)
+            if (!Settings.OptimizeOption.Value)
             {
                 return true;
             }
@@ -50,15 +49,14 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(LightLOD), "UpdateLight", new System.Type[] { typeof(float), typeof(float) })]
-    internal static class LightLODPatch1
+    internal static class LightLODPatch
     {
         // This prefix returns void, so UpdateLight always still runs, but the ref parameters
         // replace its arguments and it receives zero light and shadow intensity.
         [HarmonyPrefix]
         public static void Prefix(ref float lightIntensity, ref float shadowIntensity)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return;
             }
@@ -72,8 +70,7 @@ internal class GraphicsPatch
     {
         private static bool Prefix(SunSettings __instance)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return true;
             }
@@ -85,13 +82,12 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(TreeLOD.State), "Show")]
-    internal static class TreeLODPatch1
+    internal static class TreeLODPatch
     {
         [HarmonyPrefix]
         public static bool Prefix(TreeLOD.State __instance)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return true;
             }
@@ -101,13 +97,12 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(MeshLOD.State), "Show")]
-    internal static class MeshLODPatch1
+    internal static class MeshLODPatch
     {
         [HarmonyPrefix]
         public static bool Prefix(ref UnityEngine.Rendering.ShadowCastingMode shadowMode)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return true;
             }
@@ -119,13 +114,12 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(RendererLOD.State), "Show")]
-    internal static class RendererLODPatch1
+    internal static class RendererLODPatch
     {
         [HarmonyPrefix]
         public static bool Prefix(RendererLOD.State __instance)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return true;
             }
@@ -135,13 +129,12 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(ConVar.Graphics), "EnforceShadowDistanceBounds")]
-    internal static class GraphicsPatch1
+    internal static class ShadowDistancePatch
     {
         [HarmonyPrefix]
         public static bool Prefix(ref float __result)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.SecondaryOption.Value;
-            if (!value)
+            if (!Settings.ShadowsOption.Value)
             {
                 return true;
             }
@@ -153,13 +146,12 @@ internal class GraphicsPatch
     }
 
     [HarmonyPatch(typeof(Climate), "GetWind")]
-    internal static class WeatherPatch4
+    internal static class WindPatch
     {
         [HarmonyPrefix]
         public static bool Prefix(ref float __result)
         {
-            bool value = TorleDor.UltimatePerfomance.Settings.QuaternaryOption.Value;
-            if (!value)
+            if (!Settings.WeatherOption.Value)
             {
                 return true;
             }

@@ -153,7 +153,7 @@ namespace TorleDor.UltimatePerfomance
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
-            Settings.PrimaryOption.Value = bo;
+            Settings.GrassOption.Value = bo;
             // Settings are written first and the menu is refreshed afterwards, so the refresh
             // reads the new value; the other handlers keep the same order.
             Menu.UpdateSettings();
@@ -168,7 +168,7 @@ namespace TorleDor.UltimatePerfomance
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
-            Settings.SecondaryOption.Value = bo;
+            Settings.ShadowsOption.Value = bo;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
@@ -183,7 +183,7 @@ namespace TorleDor.UltimatePerfomance
                                      Convert.ToInt32("1") : Convert.ToInt32("0");
 
             bool bo = value == Convert.ToInt32("1");
-            Settings.TertiaryOption.Value = bo;
+            Settings.OptimizeOption.Value = bo;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
@@ -203,9 +203,9 @@ namespace TorleDor.UltimatePerfomance
 
 
             bool bo = value == Convert.ToInt32("1");
-            // Weather is stored in QuaternaryOption, and the menu refresh then shows the new
+            // Weather is stored in WeatherOption, and the menu refresh then shows the new
             // state.
-            Settings.QuaternaryOption.Value = bo;
+            Settings.WeatherOption.Value = bo;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");

@@ -1,8 +1,8 @@
 /*
  * Lowers the game's graphics console variables and sets view-model flags according to the add-on's
  * settings. When the component is enabled, OnEnable loads the settings and runs OptimizeSetting
- * only if TertiaryOption is true. OptimizeSetting always runs the wave, shadow and view-model
- * updates, each of which reads its own Settings entry. Then, again only when TertiaryOption is
+ * only if OptimizeOption is true. OptimizeSetting always runs the wave, shadow and view-model
+ * updates, each of which reads its own Settings entry. Then, again only when OptimizeOption is
  * true, it writes fixed floats and ConfigValues-derived ints and flags to the terrain, tree,
  * water, graphics, grass, mesh, particle, decor and instrument variables. UpdateSettings reads
  * most of those variables and writes each one back through its setter. All shared state is the
@@ -28,11 +28,11 @@ namespace TorleDor.UltimatePerfomance
             bool Ser = false;
             AssertMenuEnabled(true);
             {
-                // LoadSettings runs before TertiaryOption is read, so the read sees whatever
+                // LoadSettings runs before OptimizeOption is read, so the read sees whatever
                 // LoadSettings set up rather than an earlier value.
                 Settings.LoadSettings();
-                Ser = Settings.TertiaryOption.Value;
-                // With TertiaryOption false, this path writes nothing to any ConVar, not even the
+                Ser = Settings.OptimizeOption.Value;
+                // With OptimizeOption false, this path writes nothing to any ConVar, not even the
                 // wave, shadow and view-model values that OptimizeSetting would otherwise apply
                 // without checking the option.
                 if (!Ser) return;
@@ -42,7 +42,7 @@ namespace TorleDor.UltimatePerfomance
 
         /// <summary>
         /// Applies the full low-quality profile. The first four calls depend only on their own
-        /// options, and the rest is gated on TertiaryOption a second time, so this method gives the
+        /// options, and the rest is gated on OptimizeOption a second time, so this method gives the
         /// same result whether or not the caller has checked that option.
         /// </summary>
         internal static void OptimizeSetting()
@@ -50,13 +50,13 @@ namespace TorleDor.UltimatePerfomance
             bool Ant = false;
             AssertOptimizeEnabled(true);
 
-            // These four always run, even when TertiaryOption is false. Each one picks its value
+            // These four always run, even when OptimizeOption is false. Each one picks its value
             // from its own Settings entry.
             UpdateWaves();
             UpdateShadows();
             UpdateLongHand();
             UpdateLeftRightHand();
-            Ant = Settings.TertiaryOption.Value;
+            Ant = Settings.OptimizeOption.Value;
             if (!Ant) return;
 
             // The fixed floats written by this block are terrain 1, trees 0, draw distance 400,
@@ -89,7 +89,7 @@ namespace TorleDor.UltimatePerfomance
         }
 
         /// <summary>
-        /// Sets the waves flag by comparing QuinaryOption, taken as 1 or 0, with an int from
+        /// Sets the waves flag by comparing WavesOption, taken as 1 or 0, with an int from
         /// ConfigValues.boi. For example, if the option is true (1) and the int is 1, waves is set
         /// true. If the int is 0, the same option value sets it false.
         /// </summary>
@@ -97,31 +97,31 @@ namespace TorleDor.UltimatePerfomance
         {
             AssertWavesEnabled(true);
 
-            bool k1 = (Settings.QuinaryOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akx ^ ConfigValues.aky) << ConfigValues.jc);
+            bool k1 = (Settings.WavesOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akx ^ ConfigValues.aky) << ConfigValues.jc);
             SetWaves(k1);
         }
 
         /// <summary>
-        /// Uses the same match test as UpdateWaves, with SenaryOption and its own ConfigValues
+        /// Uses the same match test as UpdateWaves, with LongHandOption and its own ConfigValues
         /// expression, and writes the result to the view-model FOV-scale flag.
         /// </summary>
         internal static void UpdateLongHand()
         {
             AssertLongHandEnabled(true);
 
-            bool k1 = (Settings.SenaryOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akz ^ ConfigValues.ala) << ConfigValues.jc);
+            bool k1 = (Settings.LongHandOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akz ^ ConfigValues.ala) << ConfigValues.jc);
             SetVmFovScale(k1);
         }
 
         /// <summary>
-        /// Uses the same match test with SeptenaryOption, and the result goes to the view-model
+        /// Uses the same match test with LeftRightHandOption, and the result goes to the view-model
         /// horizontal-flip flag.
         /// </summary>
         internal static void UpdateLeftRightHand()
         {
             AssertLeftRightEnabled(true);
 
-            bool k1 = (Settings.SeptenaryOption.Value ? 1 : 0) == ConfigValues.boi(ConfigValues.akq << ConfigValues.jc);
+            bool k1 = (Settings.LeftRightHandOption.Value ? 1 : 0) == ConfigValues.boi(ConfigValues.akq << ConfigValues.jc);
             SetVmHorizontalFlip(k1);
         }
 
@@ -135,17 +135,17 @@ namespace TorleDor.UltimatePerfomance
             AssertShadowsEnabled(true);
 
             bool b;
-            if (!Settings.SecondaryOption.Value)
+            if (!Settings.ShadowsOption.Value)
             {
-                // When SecondaryOption is false, dh is either ConfigValues.ald or
+                // When ShadowsOption is false, dh is either ConfigValues.ald or
                 // ConfigValues.akq, depending on whether alb is greater than alc. Then
-                // TertiaryOption, as 1 or 0, must equal the boi result for b to be true.
+                // OptimizeOption, as 1 or 0, must equal the boi result for b to be true.
                 int dh = ConfigValues.alb > ConfigValues.alc ? ConfigValues.ald : ConfigValues.akq;
-                b = (Settings.TertiaryOption.Value ? 1 : 0) == ConfigValues.boi(dh >> ConfigValues.jc);
+                b = (Settings.OptimizeOption.Value ? 1 : 0) == ConfigValues.boi(dh >> ConfigValues.jc);
             }
             else
             {
-                // When SecondaryOption is true, TertiaryOption plays no part and b depends only on
+                // When ShadowsOption is true, OptimizeOption plays no part and b depends only on
                 // whether this ConfigValues expression is nonzero.
                 b = ConfigValues.boi(ConfigValues.ale - ~ConfigValues.alf + ConfigValues.jc) != 0;
             }
@@ -402,7 +402,7 @@ namespace TorleDor.UltimatePerfomance
         }
 
         /// <summary>
-        /// Written only by UpdateLongHand, from SenaryOption. No getter exists, so UpdateSettings
+        /// Written only by UpdateLongHand, from LongHandOption. No getter exists, so UpdateSettings
         /// leaves this flag alone.
         /// </summary>
         internal static void SetVmFovScale(bool b)
@@ -411,7 +411,7 @@ namespace TorleDor.UltimatePerfomance
         }
 
         /// <summary>
-        /// Written only by UpdateLeftRightHand, from SeptenaryOption, and, like the FOV-scale flag,
+        /// Written only by UpdateLeftRightHand, from LeftRightHandOption, and, like the FOV-scale flag,
         /// it is not part of UpdateSettings.
         /// </summary>
         internal static void SetVmHorizontalFlip(bool b)

@@ -11,19 +11,19 @@ namespace TorleDor.UltimatePerfomance;
 
 internal static class Settings
 {
-	internal static ConfigEntry<bool> PrimaryOption { get; set; }
+	internal static ConfigEntry<bool> GrassOption { get; set; }
 
-	internal static ConfigEntry<bool> SecondaryOption { get; set; }
+	internal static ConfigEntry<bool> ShadowsOption { get; set; }
 
-	internal static ConfigEntry<bool> TertiaryOption { get; set; }
+	internal static ConfigEntry<bool> OptimizeOption { get; set; }
 
-	internal static ConfigEntry<bool> QuaternaryOption { get; set; }
+	internal static ConfigEntry<bool> WeatherOption { get; set; }
 
-	internal static ConfigEntry<bool> QuinaryOption { get; set; }
+	internal static ConfigEntry<bool> WavesOption { get; set; }
 
-	internal static ConfigEntry<bool> SenaryOption { get; set; }
+	internal static ConfigEntry<bool> LongHandOption { get; set; }
 
-	internal static ConfigEntry<bool> SeptenaryOption { get; set; }
+	internal static ConfigEntry<bool> LeftRightHandOption { get; set; }
 
 	/// <summary>
 	/// The empty body is enough to load the settings. Calling any static member first runs the
@@ -55,14 +55,14 @@ internal static class Settings
 	static Settings()
 	{
 		// Picks amf when amc exceeds amd, otherwise ame, then shifts the result right by jc.
-		int primaryDefault = ConfigValues.amc > ConfigValues.amd ? ConfigValues.amf : ConfigValues.ame;
+		int grassDefault = ConfigValues.amc > ConfigValues.amd ? ConfigValues.amf : ConfigValues.ame;
 		// A null ConfigDescription binds the entry without any description text.
-		PrimaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 164)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 165)), ConfigValues.boj(primaryDefault >> ConfigValues.jc) != 0, (ConfigDescription)null);
-		SecondaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 154)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 155)), ConfigValues.boj((ConfigValues.amg ^ (ConfigValues.amh << ConfigValues.ami)) - ConfigValues.jc) != 0, (ConfigDescription)null);
-		TertiaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 152)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 153)), ConfigValues.boj(ConfigValues.amj - (ConfigValues.amk >> ConfigValues.aml) - ConfigValues.jc) != 0, (ConfigDescription)null);
-		QuaternaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 156)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 157)), ConfigValues.boj(ConfigValues.amm + (ConfigValues.amn << ConfigValues.amo) - ConfigValues.jc) != 0, (ConfigDescription)null);
-		QuinaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 158)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 159)), ConfigValues.boj(ConfigValues.amp ^ (ConfigValues.amq | ConfigValues.amr) ^ ConfigValues.jc) != 0, (ConfigDescription)null);
-		SenaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 160)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 161)), ConfigValues.boj(ConfigValues.ame << ConfigValues.jc) != 0, (ConfigDescription)null);
-		SeptenaryOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 162)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 163)), ConfigValues.boj((ConfigValues.ams ^ ~ConfigValues.amt) + ConfigValues.jc) != 0, (ConfigDescription)null);
+		GrassOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 164)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 165)), ConfigValues.boj(grassDefault >> ConfigValues.jc) != 0, (ConfigDescription)null);
+		ShadowsOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 154)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 155)), ConfigValues.boj((ConfigValues.amg ^ (ConfigValues.amh << ConfigValues.ami)) - ConfigValues.jc) != 0, (ConfigDescription)null);
+		OptimizeOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 152)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 153)), ConfigValues.boj(ConfigValues.amj - (ConfigValues.amk >> ConfigValues.aml) - ConfigValues.jc) != 0, (ConfigDescription)null);
+		WeatherOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 156)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 157)), ConfigValues.boj(ConfigValues.amm + (ConfigValues.amn << ConfigValues.amo) - ConfigValues.jc) != 0, (ConfigDescription)null);
+		WavesOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 158)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 159)), ConfigValues.boj(ConfigValues.amp ^ (ConfigValues.amq | ConfigValues.amr) ^ ConfigValues.jc) != 0, (ConfigDescription)null);
+		LongHandOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 160)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 161)), ConfigValues.boj(ConfigValues.ame << ConfigValues.jc) != 0, (ConfigDescription)null);
+		LeftRightHandOption = Config.FileConfig.Bind(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 162)), StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 163)), ConfigValues.boj((ConfigValues.ams ^ ~ConfigValues.amt) + ConfigValues.jc) != 0, (ConfigDescription)null);
 	}
 }
