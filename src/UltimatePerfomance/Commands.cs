@@ -5,7 +5,6 @@
  * Menu.UpdateSettings so the menu shows the new value. Two handlers pass the raw argument text
  * straight on, one to the console and one to the browser.
  */
-using System;
 using UnityEngine;
 namespace TorleDor.UltimatePerfomance
 {
@@ -149,11 +148,7 @@ namespace TorleDor.UltimatePerfomance
         /// </summary>
         private static void ChangeGrass(ConsoleSystem.Arg arg)
         {
-            int value = arg.GetInt(Convert.ToInt32("0"), Convert.ToInt32("1")) == Convert.ToInt32("1") ?
-                                     Convert.ToInt32("1") : Convert.ToInt32("0");
-
-            bool bo = value == Convert.ToInt32("1");
-            Settings.GrassOption.Value = bo;
+            Settings.GrassOption.Value = arg.GetInt(0, 1) == 1;
             // Settings are written first and the menu is refreshed afterwards, so the refresh
             // reads the new value; the other handlers keep the same order.
             Menu.UpdateSettings();
@@ -164,11 +159,7 @@ namespace TorleDor.UltimatePerfomance
         private static void ChangeShadows(ConsoleSystem.Arg arg)
         {
             // The default is 0 here, so unlike grass, a missing argument turns shadows off.
-            int value = arg.GetInt(Convert.ToInt32("0"), Convert.ToInt32("0")) == Convert.ToInt32("1") ?
-                                     Convert.ToInt32("1") : Convert.ToInt32("0");
-
-            bool bo = value == Convert.ToInt32("1");
-            Settings.ShadowsOption.Value = bo;
+            Settings.ShadowsOption.Value = arg.GetInt(0, 0) == 1;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
@@ -176,14 +167,8 @@ namespace TorleDor.UltimatePerfomance
 
         private static void ChangeOptimize(ConsoleSystem.Arg arg)
         {
-            // These expressions work out to index 0 and default 0, since (1-1)+0 = 0 and 0 % 1 =
-            // 0, so only an explicit 1 as the first argument turns optimisation on.
-            int optimize = arg.GetInt((Convert.ToInt32("1") - Convert.ToInt32("1")) + Convert.ToInt32("0"), Convert.ToInt32("0") % Convert.ToInt32("1"));
-            int value = optimize == Convert.ToInt32("1") ?
-                                     Convert.ToInt32("1") : Convert.ToInt32("0");
-
-            bool bo = value == Convert.ToInt32("1");
-            Settings.OptimizeOption.Value = bo;
+            // Default 0: only an explicit 1 as the first argument turns optimisation on.
+            Settings.OptimizeOption.Value = arg.GetInt(0, 0) == 1;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
@@ -191,21 +176,14 @@ namespace TorleDor.UltimatePerfomance
 
         private static void ChangeWeathers(ConsoleSystem.Arg arg)
         {
-            // Both branches of the conditional give 1, so this reads index 1 with default 1.
-            int value1 = arg.GetInt(Convert.ToInt32("1"), Convert.ToInt32("1") >= Convert.ToInt32("1") ? Convert.ToInt32("1") : Convert.ToInt32("1"));
-
-            // 1 >> 1 is 0, so the index is 1 + 0 - 1 = 0, with default 1.
-            int value2 = arg.GetInt(Convert.ToInt32("1") + (Convert.ToInt32("1") >> Convert.ToInt32("1")) - Convert.ToInt32("1"), Convert.ToInt32("1"));
+            int value1 = arg.GetInt(1, 1);
+            int value2 = arg.GetInt(0, 1);
 
             // The option is on only when the two arguments match: "1 1" gives on, "0 1" gives off,
             // and no arguments gives on because both defaults are 1.
-            int value = value1 == value2 ? Convert.ToInt32("1") : Convert.ToInt32("0");
-
-
-            bool bo = value == Convert.ToInt32("1");
             // Weather is stored in WeatherOption, and the menu refresh then shows the new
             // state.
-            Settings.WeatherOption.Value = bo;
+            Settings.WeatherOption.Value = value1 == value2;
             Menu.UpdateSettings();
 
             Debug.Log("Your Cmd Run With Sucessfull!");
