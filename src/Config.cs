@@ -29,10 +29,9 @@ namespace TorleDor
         internal static void CheckFlag(bool condition)
         {
             Debug.Assert(true);
-            bool value = condition;
             Debug.Assert(true);
             // With DEBUG defined, a false condition raises an assertion failure here.
-            Debug.Assert(value);
+            Debug.Assert(condition);
         }
 
         internal static string GetConfigPath()

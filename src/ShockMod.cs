@@ -98,16 +98,13 @@ namespace TorleDor
         #region CHECK API
         private void CheckIsAPIDownloaded()
         {
-            string currentDirectory;
-            string toSave;
-            currentDirectory = Directory.GetCurrentDirectory();
-            toSave = currentDirectory + "/torledor/TorleDorAPI.dll";
+            string currentDirectory = Directory.GetCurrentDirectory();
             if (!File.Exists(currentDirectory + Defi.API_CHECK_FILE))
             {
                 try
                 {
                     using var wc = new WebClient();
-                    wc.DownloadFile(Defi.URL_API, toSave);
+                    wc.DownloadFile(Defi.URL_API, currentDirectory + Defi.API_CHECK_FILE);
                 }
                 catch (Exception)
                 {
@@ -154,12 +151,10 @@ namespace TorleDor
         #region RPC
         private void InitializeDiscordRPC()
         {
-            DiscordRPC? discordRpc;
-            RichPresence presence;
             try
             {
-                discordRpc = new DiscordRPC(Defi.CLIENT_ID);
-                presence = new RichPresence()
+                DiscordRPC discordRpc = new DiscordRPC(Defi.CLIENT_ID);
+                RichPresence presence = new RichPresence()
                 {
                     Timestamps = new Timestamps()
                     {

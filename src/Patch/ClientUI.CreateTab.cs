@@ -18,28 +18,25 @@ internal partial class ClientUI : MonoBehaviour
             var gameObject = Object.Instantiate(GameObject.Find(tabName));
             gameObject.name = tabNewName;
             var text = gameObject.transform.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 518)));
-            var flag = text != null;
             // If that child is missing, the clone keeps its copied label but is still renamed and
             // reparented.
-            if (flag)
+            if (text != null)
             {
                 text.RemoveComponent<LocalizeText>();
-                var c = text.GetComponent<TextMeshProUGUI>();
-                var flag3 = c != null;
-                if (flag3)
+                var label = text.GetComponent<TextMeshProUGUI>();
+                if (label != null)
                 {
-                    c.text = tabRusName;
+                    label.text = tabRusName;
                 }
             }
-            var gameObject2 = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 519)));
-            var flag2 = gameObject2 != null;
+            var container = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 519)));
             // If the container is missing, the clone stays at the scene root where Instantiate
             // placed it.
-            if (flag2)
+            if (container != null)
             {
                 // The second SetParent argument is worldPositionStays: true keeps the clone's
                 // world position, false keeps its local values.
-                gameObject.transform.SetParent(gameObject2.transform, ConfigValues.ParentOffset - (ConfigValues.ParentMask >> ConfigValues.ParentShift) - ConfigValues.jc != 0);
+                gameObject.transform.SetParent(container.transform, ConfigValues.ParentOffset - (ConfigValues.ParentMask >> ConfigValues.ParentShift) - ConfigValues.jc != 0);
             }
         }
     }

@@ -39,15 +39,13 @@ namespace TorleDor.Patch
                 // Default string comparison is ordinal and case-sensitive, so a command carrying
                 // extra arguments or different spacing does not match and passes through
                 // untouched.
-                bool flag = commandReplacer.ContainsKey(command);
-                if (!flag)
+                if (!commandReplacer.ContainsKey(command))
                 {
                     return true;
                 }
                 // One mapped value is a marker: it is never run itself and instead triggers the
                 // fixed two-command sequence below.
-                bool flag2 = commandReplacer[command] == StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 340));
-                if (flag2)
+                if (commandReplacer[command] == StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 340)))
                 {
                     string firstCommand = StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 341));
                     // The array length and the slot written next both come from ConfigValues
@@ -99,10 +97,9 @@ namespace TorleDor.Patch
                 ButtonConfig[] array = JsonLoader.LoadButtons();
                 if (array != null)
                 {
-                    ButtonConfig[] array2 = array;
-                    for (int i = 0; i < array2.Length; i = i + 1)
+                    for (int i = 0; i < array.Length; i++)
                     {
-                        ButtonConfig buttonConfig = array2[i];
+                        ButtonConfig buttonConfig = array[i];
                         // Each entry supplies its object name, its shown label and the command the
                         // button runs.
                         AddButtonToPopup(buttonConfig.objectName, buttonConfig.displayName, buttonConfig.command);

@@ -9,8 +9,7 @@ namespace TorleDor.Patch
     {
         public static float getMyScale()
         {
-            var me = ConVar.Graphics.uiscale;
-            return me;
+            return ConVar.Graphics.uiscale;
         }
     }
 }

@@ -25,17 +25,15 @@ namespace TorleDor.UltimatePerfomance
         /// </summary>
         void OnEnable()
         {
-            bool Ser = false;
             AssertMenuEnabled(true);
             {
                 // LoadSettings runs before OptimizeOption is read, so the read sees whatever
                 // LoadSettings set up rather than an earlier value.
                 Settings.LoadSettings();
-                Ser = Settings.OptimizeOption.Value;
                 // With OptimizeOption false, this path writes nothing to any ConVar, not even the
                 // wave, shadow and view-model values that OptimizeSetting would otherwise apply
                 // without checking the option.
-                if (!Ser) return;
+                if (!Settings.OptimizeOption.Value) return;
                 OptimizeSetting();
             }
         }
@@ -47,7 +45,6 @@ namespace TorleDor.UltimatePerfomance
         /// </summary>
         internal static void OptimizeSetting()
         {
-            bool Ant = false;
             AssertOptimizeEnabled(true);
 
             // These four always run, even when OptimizeOption is false. Each one picks its value
@@ -56,8 +53,7 @@ namespace TorleDor.UltimatePerfomance
             UpdateShadows();
             UpdateLongHand();
             UpdateLeftRightHand();
-            Ant = Settings.OptimizeOption.Value;
-            if (!Ant) return;
+            if (!Settings.OptimizeOption.Value) return;
 
             // The fixed floats written by this block are terrain 1, trees 0, draw distance 400,
             // LOD bias 0.25, and grass, grass01, mesh, particle and decor all 0. The int arguments
@@ -97,8 +93,7 @@ namespace TorleDor.UltimatePerfomance
         {
             AssertWavesEnabled(true);
 
-            bool k1 = (Settings.WavesOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akx ^ ConfigValues.aky) << ConfigValues.jc);
-            SetWaves(k1);
+            SetWaves((Settings.WavesOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akx ^ ConfigValues.aky) << ConfigValues.jc));
         }
 
         /// <summary>
@@ -109,8 +104,7 @@ namespace TorleDor.UltimatePerfomance
         {
             AssertLongHandEnabled(true);
 
-            bool k1 = (Settings.LongHandOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akz ^ ConfigValues.ala) << ConfigValues.jc);
-            SetVmFovScale(k1);
+            SetVmFovScale((Settings.LongHandOption.Value ? 1 : 0) == ConfigValues.boi((ConfigValues.akz ^ ConfigValues.ala) << ConfigValues.jc));
         }
 
         /// <summary>
@@ -121,8 +115,7 @@ namespace TorleDor.UltimatePerfomance
         {
             AssertLeftRightEnabled(true);
 
-            bool k1 = (Settings.LeftRightHandOption.Value ? 1 : 0) == ConfigValues.boi(ConfigValues.akq << ConfigValues.jc);
-            SetVmHorizontalFlip(k1);
+            SetVmHorizontalFlip((Settings.LeftRightHandOption.Value ? 1 : 0) == ConfigValues.boi(ConfigValues.akq << ConfigValues.jc));
         }
 
         /// <summary>
@@ -218,64 +211,56 @@ namespace TorleDor.UltimatePerfomance
         }
 
         /// <summary>
-        /// Every Assert helper below copies its argument and asserts it. Debug.Assert from
+        /// Every Assert helper below asserts its argument. Debug.Assert from
         /// System.Diagnostics is Conditional on DEBUG, so these calls have effect only in builds
         /// that define DEBUG. Every shown caller passes true, so none of them fails.
         /// </summary>
         internal static void AssertMenuEnabled(bool b)
         {
-            bool dm = b;
             Debug.Assert(true);
-            Debug.Assert(dm);
+            Debug.Assert(b);
         }
 
         internal static void AssertOptimizeEnabled(bool b)
         {
-            bool dn = b;
             Debug.Assert(true);
-            Debug.Assert(dn);
+            Debug.Assert(b);
         }
 
         internal static void AssertWavesEnabled(bool b)
         {
-            bool dp = b;
             Debug.Assert(true);
-            Debug.Assert(dp);
+            Debug.Assert(b);
         }
 
         internal static void AssertLongHandEnabled(bool b)
         {
-            bool dq = b;
             Debug.Assert(true);
-            Debug.Assert(dq);
+            Debug.Assert(b);
         }
 
         internal static void AssertLeftRightEnabled(bool b)
         {
-            bool dq = b;
             Debug.Assert(true);
-            Debug.Assert(dq);
+            Debug.Assert(b);
         }
 
         internal static void AssertShadowsEnabled(bool b)
         {
-            bool dr = b;
             Debug.Assert(true);
-            Debug.Assert(dr);
+            Debug.Assert(b);
         }
 
         internal static void AssertSettingsEnabled(bool b)
         {
-            bool dr = b;
             Debug.Assert(true);
-            Debug.Assert(dr);
+            Debug.Assert(b);
         }
 
         internal static void AssertConstructed(bool b)
         {
-            bool ds = b;
             Debug.Assert(true);
-            Debug.Assert(ds);
+            Debug.Assert(b);
         }
 
         /// <summary>
