@@ -80,10 +80,9 @@ namespace TorleDor.Patch
             }
         }
 
-        internal static void AssertCondition(bool b)
+        internal static void AssertCondition(bool condition)
         {
-            var a = b;
-            System.Diagnostics.Debug.Assert(a);
+            System.Diagnostics.Debug.Assert(condition);
         }
 
         internal static string GetDataPath()
@@ -91,62 +90,56 @@ namespace TorleDor.Patch
             return UnityEngine.Application.dataPath;
         }
 
-        internal static string CombinePaths(string b, string c)
+        internal static string CombinePaths(string first, string second)
         {
-            return System.IO.Path.Combine(b, c);
+            return System.IO.Path.Combine(first, second);
         }
 
-        internal static UnityEngine.AssetBundle LoadBundleFromFile(string b)
+        internal static UnityEngine.AssetBundle LoadBundleFromFile(string path)
         {
-            return UnityEngine.AssetBundle.LoadFromFile(b);
+            return UnityEngine.AssetBundle.LoadFromFile(path);
         }
 
-        internal static Il2CppSystem.Object ToIl2CppObject(string b)
+        internal static Il2CppSystem.Object ToIl2CppObject(string text)
         {
-            return (Il2CppSystem.Object)b;
+            return (Il2CppSystem.Object)text;
         }
 
-        internal static void LogErrorObject(Il2CppSystem.Object b)
+        internal static void LogErrorObject(Il2CppSystem.Object message)
         {
-            var a = b;
-            UnityEngine.Debug.LogError(a);
+            UnityEngine.Debug.LogError(message);
         }
 
-        internal static bool IsSameObject(UnityEngine.Object b, UnityEngine.Object c)
+        internal static bool IsSameObject(UnityEngine.Object left, UnityEngine.Object right)
         {
             // Uses Unity's overloaded equality, so a bundle whose native object has been destroyed
             // also compares equal to null.
-            return b == c;
+            return left == right;
         }
 
-        internal static void AssertPrecondition(bool b)
+        internal static void AssertPrecondition(bool condition)
         {
-            var a = b;
-            System.Diagnostics.Debug.Assert(a);
+            System.Diagnostics.Debug.Assert(condition);
         }
 
-        internal static void AssertReadiness(bool b)
+        internal static void AssertReadiness(bool condition)
         {
-            var a = b;
-            System.Diagnostics.Debug.Assert(a);
+            System.Diagnostics.Debug.Assert(condition);
         }
 
-        internal static void AssertState(bool b)
+        internal static void AssertState(bool condition)
         {
-            var a = b;
-            System.Diagnostics.Debug.Assert(a);
+            System.Diagnostics.Debug.Assert(condition);
         }
 
-        internal static bool IsDifferentObject(UnityEngine.Object b, UnityEngine.Object c)
+        internal static bool IsDifferentObject(UnityEngine.Object left, UnityEngine.Object right)
         {
-            return !(b == c);
+            return !(left == right);
         }
 
-        internal static void UnloadBundle(UnityEngine.AssetBundle b, bool c)
+        internal static void UnloadBundle(UnityEngine.AssetBundle bundle, bool unloadAllLoadedObjects)
         {
-            var a = b;
-            var c1 = c;
-            a.Unload(c1);
+            bundle.Unload(unloadAllLoadedObjects);
         }
     }
 }

@@ -53,11 +53,11 @@ namespace TorleDor.Patch
                         }
                     }
 
-                    var index = obj.transform.Find("Nav/ScrollNavView");
-                    if (index != null)
+                    var nav = obj.transform.Find("Nav/ScrollNavView");
+                    if (nav != null)
                     {
-                        index.RemoveComponent<LocalizeText>();
-                        var txt = index.GetComponent<TextMeshProUGUI>();
+                        nav.RemoveComponent<LocalizeText>();
+                        var txt = nav.GetComponent<TextMeshProUGUI>();
                         if (txt != null)
                         {
                             txt.m_text = "1";
