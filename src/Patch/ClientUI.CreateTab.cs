@@ -11,7 +11,7 @@ internal partial class ClientUI : MonoBehaviour
 {
     internal static partial class EndStartUI
     {
-        private static void CreateTab(string tabName, string tabNewName, string tabRusName)
+        private static void CreateTab(string tabName, string tabNewName, string tabLabel)
         {
             // GameObject.Find returns null when no active object has this name, and Instantiate
             // then throws, so the source tab must exist and be active.
@@ -26,7 +26,7 @@ internal partial class ClientUI : MonoBehaviour
                 var label = text.GetComponent<TextMeshProUGUI>();
                 if (label != null)
                 {
-                    label.text = tabRusName;
+                    label.text = tabLabel;
                 }
             }
             var container = GameObject.Find(StringTrimmer.TrimLastChar(ResourceDecryptor.DecryptEntry(ConfigValues.bnu, ConfigValues.bnt, 519)));
