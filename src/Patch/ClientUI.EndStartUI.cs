@@ -79,11 +79,8 @@ namespace TorleDor.Patch
                 if (input == null)
                     input = row.gameObject.AddComponent<TMP_InputField>();
                 input.text = entry.Value;
-                input.onEndEdit.AddListener((System.Action<string>)(key =>
-                {
-                    entry.Value = key;
-                    KeyBinder.Settings.SaveSettings();
-                }));
+                // Setting the entry saves the config file, as the loader's SaveOnConfigSet does.
+                input.onEndEdit.AddListener((System.Action<string>)(key => entry.Value = key));
             }
 
             private static void SetLabel(Transform row, string label)
